@@ -72,6 +72,7 @@ namespace Imagination.MagicLens.Core.Logger
             {
                 if (isClosed) {
                     LoggerInternal.LogLog("Attempt to append to a closed appender with the name: " + Name);
+                    return;
                 }
 
                 // Avoid recursive appending
