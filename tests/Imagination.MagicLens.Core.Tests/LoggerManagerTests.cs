@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Imagination.MagicLens.Core.Logger;
 using UnityEngine;
 using Xunit;
