@@ -1,6 +1,7 @@
 using System;
 using Imagination.MagicLens.Core.Logger;
 using UnityEngine;
+using ILogger = Imagination.MagicLens.Core.Logger.ILogger;
 using Xunit;
 
 namespace Imagination.MagicLens.Core.Tests
